@@ -248,6 +248,16 @@ public class BattleController : MonoBehaviour
         }
     }
 
+    public bool IsGameOver()
+    {
+        return !isCheckpointActive;
+    }
+
+    public int GetPlayerHealth()
+    {
+        return playerHealthObjects.Count;
+    }
+
     /// <summary>
     /// Draws random indices until one not in answerIndexList appears and records it; if every index
     /// is already used, it returns 0 without drawing.

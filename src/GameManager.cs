@@ -8,6 +8,8 @@ public class GameManager : MonoBehaviour
     public DataController dataController;
     [Space]
     public HistoryController historyController;
+    [Space]
+    public BattleController battleController;
     private FirebaseDatabase dbInstance;
     // Use this for initialization
     void Start()
@@ -49,5 +51,20 @@ public class GameManager : MonoBehaviour
                     dataController.GetCurrentChapter().currentCheckpointIndex = int.Parse(historyInfo["currentCheckpoint"].ToString());                    
                 }
             });        
+    }
+
+    public void StartBattle()
+    {
+        battleController.enabled = true;
+    }
+
+    public bool IsGameOver()
+    {
+        return battleController.IsGameOver();
+    }
+
+    public int GetPlayerHealth()
+    {
+        return battleController.GetPlayerHealth();
     }
 }
