@@ -204,14 +204,14 @@ public class BattleController : MonoBehaviour
                 // Reads the history node, parses battleRecord and writes it back plus one; nothing
                 // is written if the read faults.
                 dbInstance
-                    .GetReference("history").Child("demo_player")
+                    .GetReference("history").Child("cyrovel")
                     .GetValueAsync().ContinueWith(task =>
                     {
                         if (!task.IsFaulted && task.IsCompleted)
                         {
                             IDictionary dict = (IDictionary)task.Result.Value;
                             int battleRecord = int.Parse(dict["battleRecord"].ToString());
-                            reference.Child("history").Child("demo_player").Child("battleRecord").SetValueAsync(battleRecord += 1);
+                            reference.Child("history").Child("cyrovel").Child("battleRecord").SetValueAsync(battleRecord += 1);
                         }
                     });
 

@@ -56,7 +56,7 @@ public class ChapterController : MonoBehaviour
         }
 
         // The record follows the current chapter index each time execute runs.
-        reference.Child("history").Child("demo_player").Child("chapterRecord").SetValueAsync(dataController.applicationData.currentChapterIndex);
+        reference.Child("history").Child("cyrovel").Child("chapterRecord").SetValueAsync(dataController.applicationData.currentChapterIndex);
     }
 
 }

@@ -30,8 +30,9 @@ public class FirebaseScript : MonoBehaviour
         });
 
         // Get the root reference location of the database.
-        FirebaseEditorExtensions.SetEditorDatabaseUrl(FirebaseApp.DefaultInstance, "https://your-project-id.firebaseio.com/");
+        FirebaseEditorExtensions.SetEditorDatabaseUrl(FirebaseApp.DefaultInstance, "https://quiz-database.example/");
         reference = FirebaseDatabase.DefaultInstance.RootReference;        
+        PopulateData(jsonData);
     }
 
     //Check if json data exists; return true if exists; otherwise, return false
@@ -168,7 +169,7 @@ public class FirebaseScript : MonoBehaviour
                     IDictionary historyInfo = task.Result.Value as System.Collections.IDictionary;
                     batRec = int.Parse(historyInfo["battleRecord"].ToString());
                 }
-            });
+            }).Wait();
         return batRec;
     }
 }

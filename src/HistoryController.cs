@@ -34,7 +34,7 @@ public class HistoryController : MonoBehaviour
     public void execute()
     {
         FirebaseDatabase.DefaultInstance
-        .GetReference("history").Child("demo_player")
+        .GetReference("history").Child("cyrovel")
         .GetValueAsync().ContinueWith(task =>
         {
             // If the read faults or does not complete, the texts are left as they were.

@@ -27,8 +27,8 @@ public class MoveController : MonoBehaviour
         reference = FirebaseDatabase.DefaultInstance.RootReference;
 
         // x and y are written as two separate child values under lastCheckpoint.
-        reference.Child("history").Child("demo_player").Child("lastCheckpoint").Child("x").SetValueAsync(lastCheckpoint.x);
-        reference.Child("history").Child("demo_player").Child("lastCheckpoint").Child("y").SetValueAsync(lastCheckpoint.y);
+        reference.Child("history").Child("cyrovel").Child("lastCheckpoint").Child("x").SetValueAsync(lastCheckpoint.x);
+        reference.Child("history").Child("cyrovel").Child("lastCheckpoint").Child("y").SetValueAsync(lastCheckpoint.y);
 
     }
 

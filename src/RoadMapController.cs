@@ -40,7 +40,7 @@ public class RoadMapController : MonoBehaviour {
     FirebaseDatabase dbInstance;
     // Use this for initialization
     void Start() {
-        FirebaseEditorExtensions.SetEditorDatabaseUrl(FirebaseApp.DefaultInstance, "https://your-project-id.firebaseio.com/");
+        FirebaseEditorExtensions.SetEditorDatabaseUrl(FirebaseApp.DefaultInstance, "https://quiz-database.example/");
         reference = FirebaseDatabase.DefaultInstance.RootReference;
         dbInstance = FirebaseDatabase.DefaultInstance;
         sceneController.sceneToLoad = "Scenes/Storyline";

@@ -94,6 +94,8 @@ public class StorylineController : MonoBehaviour
                 {
                     sceneController.sceneToLoad = "Scenes/Chapter";
                     dataController.applicationData.currentChapterIndex++;
+                    PlayerPrefs.SetInt("chapter" + dataController.applicationData.currentChapterIndex + "IsComplete", 1);
+                    PlayerPrefs.SetInt("ChapterIndex", dataController.applicationData.currentChapterIndex);
                 }
                 else
                 {
