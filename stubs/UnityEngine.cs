@@ -199,7 +199,6 @@ namespace UnityEngine
                 foreach (GameObject gameObject in objects.ToArray())
                     if (gameObject.transform.parent == null && !gameObject.kept) Remove(gameObject);
                 SceneManager.active = new Scene { name = path.Substring(path.LastIndexOf('/') + 1) };
-                SceneManager.RaiseLoaded();
             }
         }
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -47,8 +46,6 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
-    using UnityEngine.Events;
-
     public struct Scene
     {
         public string name;
@@ -58,10 +55,7 @@ namespace UnityEngine.SceneManagement
     {
         internal static Scene active;
         internal static string pending;
-        /// <summary>Host: raised after a load, for the host to build the new scene's objects.</summary>
-        public static event UnityAction<Scene> sceneLoaded;
         public static Scene GetActiveScene() => active;
         public static void LoadScene(string sceneName) => pending = sceneName;
-        internal static void RaiseLoaded() => sceneLoaded?.Invoke(active);
     }
 }

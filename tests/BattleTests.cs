@@ -63,6 +63,7 @@ public class BattleTests : World
         for (int i = 0; i < 3; i++) Click(true);
         Frames(1);
         Assert.True(opening.battleVictorText.gameObject.activeSelf);
+        WaitFor(() => Stored("battleRecord").Equals(1L));
     }
 
     [Fact]
@@ -108,5 +109,33 @@ public class BattleTests : World
         Frames(1);
         Assert.Equal("RoadMap", SceneManager.GetActiveScene().name);
         Assert.Equal(0L, Stored("battleRecord"));
+    }
+
+    [Fact]
+    public void ButtonFlowHidesButtonsAndSwapsTheVisibleSet()
+    {
+        BattleButtonFlowController flow = BattleScene.Make<BattleButtonFlowController>("ButtonFlow");
+        RectTransform[] buttons = new RectTransform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            buttons[i] = (RectTransform)new GameObject("Button" + i).transform;
+            buttons[i].anchoredPosition = new Vector2(10 * i, 5);
+        }
+        flow.buttons = new[] { buttons[0], buttons[1], buttons[2] };
+        flow.startingVisibleButtons = new List<RectTransform> { buttons[0], buttons[1] };
+        Frames(1);
+        Vector2 hidden = buttons[2].anchoredPosition;
+        Assert.Contains(hidden, new[] { new Vector2(0, 400), new Vector2(0, -400), new Vector2(-400, 0), new Vector2(400, 0) });
+        Assert.Equal(new Vector2(10, 5), buttons[1].anchoredPosition);
+
+        Frames(10);
+        buttons[3].anchoredPosition = new Vector2(7, 7);
+        flow.ShowNewButtons(new List<RectTransform> { buttons[2], buttons[0], buttons[3] });
+        Frames(4);
+        Assert.Equal(new Vector2(20, 5), buttons[2].anchoredPosition);
+        Assert.Equal(new Vector2(0, 5), buttons[0].anchoredPosition);
+        Assert.Equal(new Vector2(7, 7), buttons[3].anchoredPosition);
+        Vector2 dropped = buttons[1].anchoredPosition;
+        Assert.Equal(400f, System.MathF.Sqrt(dropped.x * dropped.x + dropped.y * dropped.y), 2);
     }
 }

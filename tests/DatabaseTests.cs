@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Firebase.Database;
 using LitJson;
 using UnityEngine.UI;
@@ -65,19 +63,8 @@ public class DatabaseTests : World
         Assert.Equal(true, Read("topic/2/checkpoint/2/question/2/answer/2/IsCorrect"));
         Assert.Equal("33", Read("topic/2/checkpoint/2/question/2/answer/3/info"));
 
-        StringWriter console = new StringWriter();
-        TextWriter output = Console.Out;
-        Console.SetOut(TextWriter.Synchronized(console));
-        try
-        {
-            FirebaseScript.LoadData("1", "1");
-            WaitFor(() => console.ToString().Contains("Lumen"));
-        }
-        finally
-        {
-            Console.SetOut(output);
-        }
-        JsonData logged = JsonMapper.ToObject(console.ToString().Trim());
+        string console = Output(() => FirebaseScript.LoadData("1", "1"), "Lumen");
+        JsonData logged = JsonMapper.ToObject(console.Trim());
         Assert.Equal("Which element beats fire?", (string)logged["1"]["question_info"]);
 
         Assert.Equal(4, firebaseScript.GetBattleRecord());

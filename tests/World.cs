@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using Firebase.Database;
 using UnityEngine;
@@ -40,5 +41,23 @@ public abstract class World
         Stopwatch clock = Stopwatch.StartNew();
         while (!condition() && clock.ElapsedMilliseconds < 5000) Thread.Sleep(10);
         Assert.True(condition());
+    }
+
+    /// <summary>What the action prints, once it holds the awaited text.</summary>
+    protected static string Output(Action action, string awaited = "")
+    {
+        StringWriter console = new StringWriter();
+        TextWriter output = Console.Out;
+        Console.SetOut(TextWriter.Synchronized(console));
+        try
+        {
+            action();
+            WaitFor(() => console.ToString().Contains(awaited));
+        }
+        finally
+        {
+            Console.SetOut(output);
+        }
+        return console.ToString();
     }
 }
