@@ -5,10 +5,7 @@ using UnityEngine.UI;
 
 public class BattleScene
 {
-    public DataController dataController;
-    public SceneController sceneController;
     public MoveController moveController;
-    public GameManager gameManager;
     public BattleController battleController;
     public StartTheBattle startTheBattle;
     public Image background;
@@ -64,13 +61,13 @@ public class BattleScene
                 Question("What is 7 x 8?", "56", "54", "64"),
             },
         };
-        dataController = Make<DataController>("DataController");
+        DataController dataController = Make<DataController>("DataController");
         dataController.applicationData = new BasedData
         {
             introductionStoryline = new StorylineData[0],
             allChaptersData = new[] { new ChapterData { name = "The forest", allCheckpointsData = new[] { checkpoint } } },
         };
-        sceneController = Make<SceneController>("SceneController");
+        SceneController sceneController = Make<SceneController>("SceneController");
         moveController = Make<MoveController>("MoveController");
         moveController.speed = 2.5f;
         HistoryController historyController = Make<HistoryController>("HistoryController");
@@ -140,7 +137,7 @@ public class BattleScene
         battleController.enemy = new Enemy { healthHolder = enemyHearts };
         battleController.canvas = canvas;
 
-        gameManager = Make<GameManager>("GameManager");
+        GameManager gameManager = Make<GameManager>("GameManager");
         gameManager.dataController = dataController;
         gameManager.historyController = historyController;
         gameManager.battleController = battleController;

@@ -7,7 +7,6 @@ public class StoryScene
 {
     public DataController dataController;
     public SceneController sceneController;
-    public StorylineController storyline;
     public Text displayText;
     public DialogObjectReferences dialog;
 
@@ -40,7 +39,7 @@ public class StoryScene
         sceneController.execute();
         Host.Frame(0.1f);
 
-        storyline = BattleScene.Make<StorylineController>("StorylineController");
+        StorylineController storyline = BattleScene.Make<StorylineController>("StorylineController");
         storyline.dataController = dataController;
         storyline.sceneController = sceneController;
         storyline.displayText = displayText = BattleScene.Make<Text>("DisplayText");
