@@ -47,8 +47,8 @@ public class AchievementManager : MonoBehaviour
             {
                 if (!task.IsFaulted && task.IsCompleted)
                 {
-                    IDictionary dict = (IDictionary)task.Result.Value;
-                    int achievementRecord = int.Parse(dict["achievementRecord"].ToString());
+                    IDictionary dict = task.Result.Value as IDictionary;
+                    int achievementRecord = int.Parse((dict?["achievementRecord"] ?? 0).ToString());
                     history.Child("achievementRecord").SetValueAsync(achievementRecord + 1);
                 }
             });

@@ -201,16 +201,16 @@ public class BattleController : MonoBehaviour
 
                 
 
-                // Reads the history node, parses battleRecord and writes it back plus one; nothing
-                // is written if the read faults.
+                // Reads the history node, parses battleRecord (0 before the first record) and writes
+                // it back plus one; nothing is written if the read faults.
                 dbInstance
                     .GetReference("history").Child("cyrovel")
                     .GetValueAsync().ContinueWith(task =>
                     {
                         if (!task.IsFaulted && task.IsCompleted)
                         {
-                            IDictionary dict = (IDictionary)task.Result.Value;
-                            int battleRecord = int.Parse(dict["battleRecord"].ToString());
+                            IDictionary dict = task.Result.Value as IDictionary;
+                            int battleRecord = int.Parse((dict?["battleRecord"] ?? 0).ToString());
                             reference.Child("history").Child("cyrovel").Child("battleRecord").SetValueAsync(battleRecord += 1);
                         }
                     });

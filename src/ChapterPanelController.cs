@@ -95,9 +95,8 @@ public class ChapterPanelController : MonoBehaviour
             {
                 targetImage.sprite = lockedSource.sprite;
                 targetImage.color = color;
+                Debug.Log(targetImage.color);
             }
-            
-            Debug.Log(targetImage.color);
 
             // The thunder overlay reuses the same gray at quarter opacity.
             color.a = .25f;

@@ -167,7 +167,7 @@ public class FirebaseScript : MonoBehaviour
                 {
                     //Cast DataSnapshot as Firebase's built-in IDictionary which will keep the history and progress information (battle_win, chapter_complete, achievement_total)
                     IDictionary historyInfo = task.Result.Value as System.Collections.IDictionary;
-                    batRec = int.Parse(historyInfo["battleRecord"].ToString());
+                    batRec = int.Parse((historyInfo?["battleRecord"] ?? 0).ToString());
                 }
             }).Wait();
         return batRec;

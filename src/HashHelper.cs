@@ -10,16 +10,16 @@ public class HashHelper {
         switch (_myHashType)
         {
             case HashType.MD5:
-                _myHash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(_myInput));            
+                using (HashAlgorithm algorithm = MD5.Create()) _myHash = algorithm.ComputeHash(Encoding.UTF8.GetBytes(_myInput));            
                 break;
             case HashType.SHA1:
-                _myHash = SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(_myInput));
+                using (HashAlgorithm algorithm = SHA1.Create()) _myHash = algorithm.ComputeHash(Encoding.UTF8.GetBytes(_myInput));
                 break;
             case HashType.SHA256:
-                _myHash = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(_myInput));
+                using (HashAlgorithm algorithm = SHA256.Create()) _myHash = algorithm.ComputeHash(Encoding.UTF8.GetBytes(_myInput));
                 break;
             case HashType.SHA512:
-                _myHash = SHA512.Create().ComputeHash(Encoding.UTF8.GetBytes(_myInput));
+                using (HashAlgorithm algorithm = SHA512.Create()) _myHash = algorithm.ComputeHash(Encoding.UTF8.GetBytes(_myInput));
                 break;
         }
 

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Firebase;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 
 public class HistoryController : MonoBehaviour
@@ -35,7 +36,7 @@ public class HistoryController : MonoBehaviour
     {
         FirebaseDatabase.DefaultInstance
         .GetReference("history").Child("cyrovel")
-        .GetValueAsync().ContinueWith(task =>
+        .GetValueAsync().ContinueWithOnMainThread(task =>
         {
             // If the read faults or does not complete, the texts are left as they were.
             if (!task.IsFaulted && task.IsCompleted)

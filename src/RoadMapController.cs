@@ -1,5 +1,6 @@
 using Firebase;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using System;
 using System.Collections;
@@ -48,7 +49,7 @@ public class RoadMapController : MonoBehaviour {
         dbInstance.GetReference("history")
             .Child("cyrovel")
             .Child("lastCheckpoint")
-            .GetValueAsync().ContinueWith(task => {
+            .GetValueAsync().ContinueWithOnMainThread(task => {
                 if (!task.IsFaulted && task.IsCompleted)
                 {
                     //Cast DataSnapshot as Firebase's built-in IDictionary which will have the checkpoint information (x and y)

@@ -183,5 +183,6 @@ public class StorylineController : MonoBehaviour
             displayText.text = fullText.Substring(0, i);
             yield return new WaitForSeconds(speed);
         }
+        IE_BuildTypeWriterText = null;
     }
 }

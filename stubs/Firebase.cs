@@ -1,6 +1,7 @@
 // Stand-in for the Firebase SDK's app and Realtime Database: one in-process JSON tree behind a
 // lock, starting from database.json shipped beside this file. There is no network: the database
-// URL is only recorded. Tasks come back completed.
+// URL is only recorded. Tasks come back completed; ContinueWithOnMainThread runs its continuation in
+// the next frame.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -18,6 +19,15 @@ namespace Firebase
         public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
         internal string databaseUrl;
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync() => Task.FromResult(DependencyStatus.Available);
+    }
+}
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, System.Action<Task<T>> continuation) =>
+            task.ContinueWith(done => UnityEngine.Host.Post(() => continuation(done)), TaskContinuationOptions.ExecuteSynchronously);
     }
 }
 

@@ -2,8 +2,10 @@
 // Unity's player runs. Host is the player's own part, used by the example and the tests alone.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
@@ -119,7 +121,8 @@ namespace UnityEngine
     {
         internal List<Transform> children = new List<Transform>();
         public Transform parent { get; private set; }
-        public Vector3 position;
+        Vector3 _position;
+        public Vector3 position { get { Host.MainThreadOnly(); return _position; } set { Host.MainThreadOnly(); _position = value; } }
         public Vector3 localScale = Vector3.one;
         /// <summary>Host: the children, for the player to look into a scene.</summary>
         public int childCount => children.Count;
@@ -146,10 +149,24 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         static int frame;
+        static Thread mainThread;
+        static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
+
+        /// <summary>Throws, as Unity does, where its objects are touched off the main thread.</summary>
+        internal static void MainThreadOnly()
+        {
+            if (mainThread != null && Thread.CurrentThread != mainThread)
+                throw new InvalidOperationException("Unity objects can only be used from the main thread.");
+        }
+
+        /// <summary>Runs the action on the main thread in the next frame.</summary>
+        internal static void Post(Action action) => posted.Enqueue(action);
 
         /// <summary>Ends every object and starts an empty world in the named scene.</summary>
         public static void Clear(string scene)
         {
+            mainThread = Thread.CurrentThread;
+            posted.Clear();
             foreach (GameObject gameObject in objects.ToArray()) Remove(gameObject);
             coroutines.Clear();
             LeanTween.Clear();
@@ -160,11 +177,14 @@ namespace UnityEngine
             SceneManager.active = new Scene { name = scene };
         }
 
-        /// <summary>Runs one frame of the given length: Start, Update, coroutines, tweens, scene load.</summary>
+        /// <summary>Runs one frame of the given length: posted calls, Start, Update, coroutines, tweens, scene load.</summary>
         public static void Frame(float seconds)
         {
             frame++;
+            mainThread = Thread.CurrentThread;
             Time.deltaTime = seconds;
+            while (posted.TryDequeue(out Action action))
+                try { action(); } catch (Exception e) { Debug.LogError(e); }
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject gameObject in objects.ToArray())
                 if (gameObject.activeInHierarchy)

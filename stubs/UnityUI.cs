@@ -27,7 +27,8 @@ namespace UnityEngine.UI
 
     public class Text : MonoBehaviour
     {
-        public string text = "";
+        string _text = "";
+        public string text { get { Host.MainThreadOnly(); return _text; } set { Host.MainThreadOnly(); _text = value; } }
     }
 
     public class Button : MonoBehaviour

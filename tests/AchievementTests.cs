@@ -7,6 +7,7 @@ public class AchievementTests : World
     [Fact]
     public void ProgressAddsUpAndTheGoalIsReachedOnce()
     {
+        History.SetValueAsync(null);
         UnityEngine.GameObject holder = new UnityEngine.GameObject("AchievementManager");
         holder.SetActive(false);
         AchievementManager manager = holder.AddComponent<AchievementManager>();
@@ -21,11 +22,13 @@ public class AchievementTests : World
         Assert.False(manager.achievementStates[0].Achieved);
         example.Add5("Scholar");
         Assert.True(manager.achievementStates[0].Achieved);
-        WaitFor(() => Stored("achievementRecord").Equals(1L));
+        WaitFor(() => Equals(1L, Stored("achievementRecord")));
         example.Add10("Scholar");
         example.Add100("Unknown");
         System.Threading.Thread.Sleep(200);
         Assert.Equal(1L, Stored("achievementRecord"));
         Assert.Equal(0f, manager.achievementStates[1].Progress);
+        example.Add100("Hero");
+        WaitFor(() => Stored("achievementRecord").Equals(2L));
     }
 }

@@ -69,6 +69,7 @@ public class BattleTests : World
     [Fact]
     public void WinningShowsVictoryStarsAndCountsTheBattle()
     {
+        History.SetValueAsync(null);
         Frames(10);
         Assert.Equal("forest", scene.background.sprite.name);
         Assert.Equal(3, scene.playerHearts.childCount);
@@ -88,7 +89,7 @@ public class BattleTests : World
 
         Assert.True(scene.resolution.activeSelf);
         Assert.Equal(new[] { scene.battleController.canvas.victoryColor, scene.battleController.canvas.victoryColor, Color.gray }, Stars());
-        WaitFor(() => Stored("battleRecord").Equals(1L));
+        WaitFor(() => Equals(1L, Stored("battleRecord")));
         scene.nextOrRetry.onClick.Invoke();
         Assert.True(scene.moveController.isMoving);
         Frames(1);

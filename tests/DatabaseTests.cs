@@ -24,8 +24,8 @@ public class DatabaseTests : World
             chapterText = BattleScene.Make<Text>("Chapters"),
             achievementText = BattleScene.Make<Text>("Achievements"),
         };
-        Frames(1);
-        WaitFor(() => history.uIReferences.achievementText.text == "2");
+        Frames(2);
+        Assert.Equal("2", history.uIReferences.achievementText.text);
         Assert.Equal("4", history.uIReferences.battleText.text);
         Assert.Equal("1", history.uIReferences.chapterText.text);
     }
@@ -77,6 +77,8 @@ public class DatabaseTests : World
         Assert.Equal(2L, Stored("chapterRecord"));
         Assert.Equal(3L, Stored("currentCheckpoint"));
         Assert.Equal(new Dictionary<string, object> { ["x"] = 1.5, ["y"] = 2L }, Stored("lastCheckpoint"));
+        History.SetValueAsync(null);
+        Assert.Equal(0, firebaseScript.GetBattleRecord());
     }
 
     [Fact]

@@ -42,7 +42,8 @@ public class RoadMapTests : World
         Frames(1);
         Assert.True(roadMap.chapterRoadMapHolder[0].activeSelf);
         Assert.False(roadMap.chapterRoadMapHolder[1].activeSelf);
-        WaitFor(() => roadMap.playerImage.position == new Vector3(0, 0, 0));
+        Frames(1);
+        Assert.Equal(new Vector3(0, 0, 0), roadMap.playerImage.position);
 
         moveController.SwitchState();
         Frames(4);

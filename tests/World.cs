@@ -32,7 +32,7 @@ public abstract class World
     protected static object Stored(string key)
     {
         IDictionary<string, object> record = (IDictionary<string, object>)History.GetValueAsync().Result.Value;
-        return record.TryGetValue(key, out object value) ? value : null;
+        return record != null && record.TryGetValue(key, out object value) ? value : null;
     }
 
     /// <summary>Waits up to five seconds for a database continuation to make the condition hold.</summary>
