@@ -40,26 +40,26 @@ public class FirebaseScript : MonoBehaviour
     {
         bool result = false;
 
-        // 1) Check for null
+        // Check for null
         if (data == null)
         {
             return result;
         }
 
-        // 2) Check if this is an object
+        // Check if this is an object
         if (!data.IsObject)
         {
             return result;
         }
 
-        // 3) If so, cast to dictionary
-        IDictionary dictionary = data as IDictionary;
+        // If so, use it as a dictionary
+        IDictionary dictionary = data;
         if (dictionary == null)
         {
             return result;
         }
 
-        // 4) Return result
+        // Return result
         if (dictionary.Contains(key))
         {
             result = true;

@@ -12,7 +12,7 @@ public class SimpleObjectPool : MonoBehaviour {
             spawnedObject = inactiveInstances.Pop();
         }
         else {
-            spawnedObject = (GameObject)GameObject.Instantiate(prefab);
+            spawnedObject = GameObject.Instantiate(prefab);
             PooledObject pooledObject = spawnedObject.AddComponent<PooledObject>();
             pooledObject.pool = this;
         }
